@@ -1,5 +1,4 @@
 using OneAPIPerfLibForVC.Resources;
-using OneAPIPerfLibForVC.Utils;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using OneAPIPerfLibForVC.Utils;
 using Microsoft.VisualStudio.Shell;
 
 namespace OneAPIPerfLibForVC.ToolOptions

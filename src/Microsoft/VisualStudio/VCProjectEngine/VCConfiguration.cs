@@ -66,4 +66,24 @@ namespace Microsoft.VisualStudio.VCProjectEngine
 			get;
 		}
 	}
+
+	[ComImport, TypeIdentifier, Guid("60DDDAB8-1862-477F-8995-BB83FB33FCDA")]
+	public interface VCProjectItem
+	{
+	}
+
+	/// <summary>
+	/// Bound by vtable slot, not by DispId, so the slot of the uncalled GetUnevaluatedPropertyValue
+	/// is kept by a gap.
+	/// </summary>
+	[ComImport, TypeIdentifier, Guid("E642C68E-B883-4F4F-B946-787A07FB3975"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+	public interface IVCRulePropertyStorage
+	{
+		[return: MarshalAs(UnmanagedType.BStr)]
+		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+		string GetEvaluatedPropertyValue([In, MarshalAs(UnmanagedType.BStr)] string bstrPropertyName);
+		void _VtblGap1_1();
+		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+		void SetPropertyValue([In, MarshalAs(UnmanagedType.BStr)] string bstrPropertyName, [In, MarshalAs(UnmanagedType.BStr)] string bstrUnevaluatedPropertyValue);
+	}
 }
