@@ -131,15 +131,6 @@ namespace Microsoft.VisualStudio.Shell
     /// </summary>
     public class ServiceProgressData
     {
-        public ServiceProgressData(string waitMessage, string progressText)
-        {
-            this.WaitMessage = waitMessage;
-            this.ProgressText = progressText;
-        }
-
-        public string WaitMessage { get; }
-
-        public string ProgressText { get; }
     }
 
     /// <summary>

@@ -56,6 +56,10 @@ namespace VisualStudio
 
         private static readonly XNamespace CommandTable = "http://schemas.microsoft.com/VisualStudio/2005-10-18/CommandTable";
 
+        private readonly TextWriter output;
+
+        private readonly Dte dte = new Dte();
+
         private readonly HelpService help;
 
         private bool optionsShown;
@@ -66,8 +70,7 @@ namespace VisualStudio
         /// </summary>
         public Host(TextWriter output)
         {
-            this.Output = output;
-            this.Dte = new Dte();
+            this.output = output;
             this.help = new HelpService(output);
             this.Package = new OneAPIPerfLibPackage();
             this.Package.SetSite(this);
@@ -75,10 +78,6 @@ namespace VisualStudio
             var product = (InstalledProductRegistrationAttribute)Attribute.GetCustomAttribute(typeof(OneAPIPerfLibPackage), typeof(InstalledProductRegistrationAttribute));
             output.WriteLine("{0} {1}: {2}", GetString(product.ProductName), product.ProductId, GetString(product.ProductDetails));
         }
-
-        public TextWriter Output { get; }
-
-        public Dte Dte { get; }
 
         public OneAPIPerfLibPackage Package { get; }
 
@@ -119,7 +118,7 @@ namespace VisualStudio
         public int RunProjectCommands(string projectFile, string command)
         {
             VCProjectFile project = projectFile == null ? null : new VCProjectFile(projectFile);
-            this.Dte.Selection = project == null ? new object[0] : new object[] { new HierarchyItem(new ProjectNode(ComObject.Wrap("VCProject", project))) };
+            this.dte.Selection = project == null ? new object[0] : new object[] { new HierarchyItem(new ProjectNode(ComObject.Wrap("VCProject", project))) };
 
             var service = (IMenuCommandService)((IServiceProvider)this.Package).GetService(typeof(IMenuCommandService));
             string vsct = Path.Combine(Path.GetDirectoryName(typeof(OneAPIPerfLibPackage).Assembly.Location), "VSPackage.vsct");
@@ -136,8 +135,9 @@ namespace VisualStudio
                     continue;
                 }
 
-                int status = menuCommand.OleStatus;
-                this.Output.WriteLine("{0} {1}: {2}, {3}", menuCommand.CommandID.ID, text, menuCommand.Visible ? "visible" : "hidden", menuCommand.Enabled ? "enabled" : "disabled");
+                // Asking the status runs the command's BeforeQueryStatus handlers, as before a menu shows.
+                _ = menuCommand.OleStatus;
+                this.output.WriteLine("{0} {1}: {2}, {3}", menuCommand.CommandID.ID, text, menuCommand.Visible ? "visible" : "hidden", menuCommand.Enabled ? "enabled" : "disabled");
                 if (command != null && (command == text || command == menuCommand.CommandID.ID.ToString()))
                 {
                     clicked = menuCommand;
@@ -151,14 +151,14 @@ namespace VisualStudio
 
             if (clicked == null || !clicked.Visible || !clicked.Enabled)
             {
-                this.Output.WriteLine("{0}: not on the menu, or disabled", command);
+                this.output.WriteLine("{0}: not on the menu, or disabled", command);
                 return 1;
             }
 
             clicked.Invoke();
             foreach (VCProjectFile.Configuration configuration in project.ConfigurationList)
             {
-                this.Output.WriteLine("{0}: {1}={2}", configuration.Name, PropertyDPCppRuntimeEnvironment, configuration.DebuggerRule.GetEvaluatedPropertyValue(PropertyDPCppRuntimeEnvironment));
+                this.output.WriteLine("{0}: {1}={2}", configuration.Name, PropertyDPCppRuntimeEnvironment, configuration.DebuggerRule.GetEvaluatedPropertyValue(PropertyDPCppRuntimeEnvironment));
             }
 
             return 0;
@@ -186,7 +186,7 @@ namespace VisualStudio
         {
             if (serviceType == typeof(EnvDTE.DTE))
             {
-                return this.Dte;
+                return this.dte;
             }
 
             if (serviceType == typeof(Microsoft.VisualStudio.VSHelp.SVsHelp))

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CustomizedHelp.ToolsOptions;
-using Microsoft.VisualStudio.Shell;
 using Microsoft.Win32;
 using VisualStudio;
 using Xunit;
@@ -142,13 +141,13 @@ namespace OneAPIPerfLibForVC.Tests
 
         public void Click(string button)
         {
-            ((Button)this.Find("dataGridView").FindForm().Controls.Find(button, true)[0]).PerformClick();
+            ((Button)this.dialog.Controls.Find(button, true)[0]).PerformClick();
             Application.DoEvents();
         }
 
         public string[] Platforms()
         {
-            return ((ComboBox)this.Find("comboPlatform")).Items.Cast<KeyValuePair<string, ToolOptions.PlatformInfo>>().Select(item => item.Key).ToArray();
+            return ((ComboBox)this.PageWindow.Controls.Find("comboPlatform", true)[0]).Items.Cast<KeyValuePair<string, ToolOptions.PlatformInfo>>().Select(item => item.Key).ToArray();
         }
 
         public string[] Rows()
@@ -194,13 +193,13 @@ namespace OneAPIPerfLibForVC.Tests
         /// </summary>
         public string Shown()
         {
-            return string.Join("\n", this.Find("labelNoLibs").Parent.Controls.OfType<Label>().Where(label => label.Visible).Select(label => label.Text));
+            return string.Join("\n", this.PageWindow.Controls.OfType<Label>().Where(label => label.Visible).Select(label => label.Text));
         }
 
         public void RequestHelpOfClosedPage()
         {
             MethodInfo onHelpRequested = typeof(Control).GetMethod("OnHelpRequested", BindingFlags.Instance | BindingFlags.NonPublic);
-            onHelpRequested.Invoke(this.Find("labelNoLibs").Parent, new object[] { new HelpEventArgs(Control.MousePosition) });
+            onHelpRequested.Invoke(this.PageWindow, new object[] { new HelpEventArgs(Control.MousePosition) });
         }
 
         public string[] Output()
@@ -210,21 +209,20 @@ namespace OneAPIPerfLibForVC.Tests
 
         private DataGridView Grid
         {
-            get { return (DataGridView)this.Find("dataGridView"); }
+            get { return (DataGridView)this.PageWindow.Controls.Find("dataGridView", true)[0]; }
+        }
+
+        /// <summary>
+        /// Gets the window of the package's options page.
+        /// </summary>
+        private Control PageWindow
+        {
+            get { return Control.FromHandle(((IWin32Window)this.host.Package.GetDialogPage(typeof(ToolOptions.PerformanceLibraryPage))).Handle); }
         }
 
         private DataGridViewRow Row(string libraryType)
         {
             return this.Grid.Rows.Cast<DataGridViewRow>().Single(row => row.Cells[0].Value.ToString().EndsWith(libraryType));
-        }
-
-        /// <summary>
-        /// Finds a control of the page's window by name.
-        /// </summary>
-        private Control Find(string name)
-        {
-            var page = this.host.Package.GetDialogPage(typeof(ToolOptions.PerformanceLibraryPage));
-            return Control.FromHandle(((IWin32Window)page).Handle).Controls.Find(name, true)[0];
         }
     }
 }

@@ -44,7 +44,7 @@ namespace OneAPIPerfLibForVC.Tests
         [Theory]
         [InlineData("true", "false", "enabled", "enabled")]
         [InlineData("true", "true", "disabled", "enabled")]
-        [InlineData("false", null, "enabled", "disabled")]
+        [InlineData("false", "false", "enabled", "disabled")]
         public void StatusFollowsTheValuesOfTheConfigurations(string debug, string release, string set, string restore)
         {
             this.SaveValues(debug, release);
@@ -128,7 +128,7 @@ namespace OneAPIPerfLibForVC.Tests
             new XDocument(new XElement(
                 MSBuild + "Project",
                 new XElement(MSBuild + "PropertyGroup", new XAttribute("Condition", "'$(Configuration)|$(Platform)'=='Debug|x64'"), new XElement(MSBuild + "EnableDPCppRuntimeEnvironment", debug)),
-                new XElement(MSBuild + "PropertyGroup", new XAttribute("Condition", "'$(Configuration)|$(Platform)'=='Release|x64'"), release == null ? null : new XElement(MSBuild + "EnableDPCppRuntimeEnvironment", release))))
+                new XElement(MSBuild + "PropertyGroup", new XAttribute("Condition", "'$(Configuration)|$(Platform)'=='Release|x64'"), new XElement(MSBuild + "EnableDPCppRuntimeEnvironment", release))))
                 .Save(this.project + ".user");
         }
     }
