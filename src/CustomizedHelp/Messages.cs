@@ -14,10 +14,9 @@ namespace CustomizedHelp
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "General exception protection")]
         public static void ShowHelpByF1Keyword(string keyword)
         {
-            // The cast assumes the help service implements Help2; if the service is absent the
-            // cast yields null and the next call throws, since nothing here catches it.
-            Microsoft.VisualStudio.VSHelp80.Help2 help = (Microsoft.VisualStudio.VSHelp80.Help2)Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.VSHelp.SVsHelp));
-            help.DisplayTopicFromF1Keyword(keyword);
+            // Without a help service that implements Help2 the request is ignored.
+            Microsoft.VisualStudio.VSHelp80.Help2 help = Microsoft.VisualStudio.Shell.Package.GetGlobalService(typeof(Microsoft.VisualStudio.VSHelp.SVsHelp)) as Microsoft.VisualStudio.VSHelp80.Help2;
+            help?.DisplayTopicFromF1Keyword(keyword);
         }
     }
 }

@@ -217,8 +217,7 @@ namespace OneAPIPerfLibForVC
             // is read under the 32-bit HKLM view.
             var regSubKey = "Software\\Intel\\1AIDE\\PerfLibs\\" + assemblyVersion;
 
-            // The opened subkey is never disposed here.
-            RegistryKey regKey = CIDRegistry.LocalMachine.OpenSubKey(regSubKey);
+            using RegistryKey regKey = CIDRegistry.LocalMachine.OpenSubKey(regSubKey);
             if (regKey == null)
             {
                 return string.Empty;

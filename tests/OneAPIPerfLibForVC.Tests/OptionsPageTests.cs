@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CustomizedHelp.ToolsOptions;
+using Microsoft.VisualStudio.Shell;
 using Microsoft.Win32;
 using VisualStudio;
 using Xunit;
@@ -31,6 +33,12 @@ namespace OneAPIPerfLibForVC.Tests
                 Assert.Equal(new[] { "Win32", "x64 (Windows)" }, probe.Platforms());
                 Assert.Equal(new[] { "Intel® IPP: Latest", "oneMKL: Latest", "oneTBB: Latest", "UMF: Latest" }, probe.Rows());
                 Assert.Equal(new[] { Mkl2025_1, "Intel® oneAPI Math Kernel Library 2025.2.0 (x86)", "Latest" }, probe.Choices("oneMKL"));
+
+                probe.Click("cancelButton");
+
+                // The package loaded again in the same process makes a new page and control.
+                probe.OpenInANewHost();
+                Assert.Equal(new[] { "Intel® IPP: Latest", "oneMKL: Latest", "oneTBB: Latest", "UMF: Latest" }, probe.Rows());
             }
         }
 
@@ -99,6 +107,12 @@ namespace OneAPIPerfLibForVC.Tests
 
                 Assert.Equal(new[] { "Help: topic of F1 keyword intel.dpcpp.bldaps_dialog_toolsoptions_oneapiperflibs" }, probe.Output().Where(line => line.StartsWith("Help")));
             }
+
+            using (var world = new World(Sample))
+            {
+                // Help asked before any host serves help is ignored.
+                world.Create<OptionsProbe>().RequestHelpWithoutHelpService();
+            }
         }
 
         [Fact]
@@ -137,6 +151,15 @@ namespace OneAPIPerfLibForVC.Tests
             this.dialog = this.host.OpenOptions();
             this.dialog.Show();
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Loads the package anew, as a new host does, and opens its page.
+        /// </summary>
+        public void OpenInANewHost()
+        {
+            this.host = new Host(this.output);
+            this.Open();
         }
 
         public void Click(string button)
@@ -198,8 +221,17 @@ namespace OneAPIPerfLibForVC.Tests
 
         public void RequestHelpOfClosedPage()
         {
-            MethodInfo onHelpRequested = typeof(Control).GetMethod("OnHelpRequested", BindingFlags.Instance | BindingFlags.NonPublic);
-            onHelpRequested.Invoke(this.PageWindow, new object[] { new HelpEventArgs(Control.MousePosition) });
+            RequestHelp(this.PageWindow);
+        }
+
+        /// <summary>
+        /// Activates a page of the package with no host loaded, then asks its help.
+        /// </summary>
+        public void RequestHelpWithoutHelpService()
+        {
+            var page = new ToolOptions.PerformanceLibraryPage();
+            typeof(DialogPage).GetMethod("OnActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { new CancelEventArgs() });
+            RequestHelp(Control.FromHandle(((IWin32Window)page).Handle));
         }
 
         public string[] Output()
@@ -218,6 +250,12 @@ namespace OneAPIPerfLibForVC.Tests
         private Control PageWindow
         {
             get { return Control.FromHandle(((IWin32Window)this.host.Package.GetDialogPage(typeof(ToolOptions.PerformanceLibraryPage))).Handle); }
+        }
+
+        private static void RequestHelp(Control window)
+        {
+            MethodInfo onHelpRequested = typeof(Control).GetMethod("OnHelpRequested", BindingFlags.Instance | BindingFlags.NonPublic);
+            onHelpRequested.Invoke(window, new object[] { new HelpEventArgs(Control.MousePosition) });
         }
 
         private DataGridViewRow Row(string libraryType)

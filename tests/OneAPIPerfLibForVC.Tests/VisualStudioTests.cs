@@ -81,7 +81,8 @@ namespace OneAPIPerfLibForVC.Tests
             Assert.Contains("\"Sort\"=dword:00000028\n[$RootKey$\\AutomationProperties\\Intel® Performance Libraries]\n\"Name\"=\".Intel® Performance Libraries\"", pkgdef);
 
             string[] unregister = Run("pkgdef", "/unregister");
-            Assert.Contains("[-$RootKey$\\ToolsOptionsPages\\Intel_Composer_XE]", unregister);
+            Assert.Contains("[-$RootKey$\\ToolsOptionsPages\\Intel_Composer_XE\\Intel® Performance Libraries]", unregister);
+            Assert.Contains("; [-$RootKey$\\ToolsOptionsPages\\Intel_Composer_XE] if it is empty", unregister);
             Assert.Contains("[-$RootKey$\\AutomationProperties\\Intel® Performance Libraries]", unregister);
         }
 

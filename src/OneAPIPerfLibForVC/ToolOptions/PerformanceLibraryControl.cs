@@ -16,10 +16,9 @@ namespace OneAPIPerfLibForVC.ToolOptions
     public partial class PerformanceLibraryControl : CustomizedHelp.ToolsOptions.UserControlEx
     {
         /// <summary>
-        /// Static, so the grid is built only once per process even if a new control instance loads
-        /// later.
+        /// Set on the first Load, so each control instance builds its grid once.
         /// </summary>
-        private static bool isInitialized { get; set; }
+        private bool isInitialized { get; set; }
         public PerformanceLibraryPage Page
         {
             get; set;
@@ -269,9 +268,8 @@ namespace OneAPIPerfLibForVC.ToolOptions
 
         private void dataGridView_SelectionChanged(object sender, EventArgs e)
         {
-            // Assumes a current cell exists; SelectionChanged with no current cell would throw
-            // here.
-            if (dataGridView.CurrentCell.Value != null)
+            // Clearing the rows raises SelectionChanged with no current cell.
+            if (dataGridView.CurrentCell?.Value != null)
             {
                 if (dataGridView.CurrentRow.Cells[1].Value != null)
                 {

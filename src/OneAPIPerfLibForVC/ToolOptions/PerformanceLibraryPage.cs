@@ -31,7 +31,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
 
         private PerformanceLibraryControl control = null;
 
-        private static bool suitesLoaded = false;
+        private bool suitesLoaded = false;
         /// <summary>
         /// Static, so an Apply on any instance causes a reload on the next activation.
         /// </summary>
@@ -54,7 +54,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
 
             //auto-save changes from control into user settings
             //see if anything has actually changed, so we can tell the IDE without any unnecessary noise
-            RegistryKey vsKey = Registry.CurrentUser.CreateSubKey("Software\\Intel\\PerfLibSuites");
+            using RegistryKey vsKey = Registry.CurrentUser.CreateSubKey("Software\\Intel\\PerfLibSuites");
             //for each platform
             for (int iP = 0; iP < PerfLibsSuites.Count; iP++)
             {
@@ -82,7 +82,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
                                  //and that has since been changed back to <Latest>, then this entry is now redundant;
                                  //as the latest library is found anew, no need to save at all
 
-                    RegistryKey plvlKey = vsKey.CreateSubKey("SelectedTools\\VS18\\" + libGlob.LibraryType + "\\" + platName);
+                    using RegistryKey plvlKey = vsKey.CreateSubKey("SelectedTools\\VS18\\" + libGlob.LibraryType + "\\" + platName);
                     // Latest is written with an empty SubKey and the literal "<Latest>" as
                     // FullVersion.
                     if (valG == "")

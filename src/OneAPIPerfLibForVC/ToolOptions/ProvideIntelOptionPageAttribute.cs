@@ -296,9 +296,12 @@ namespace OneAPIPerfLibForVC.ToolOptions
                     // otherwise we will put leaf node under a category subkey
                     using (var key = rootKey.CreateSubkey(CategoryName))
                     {
-                        // Unlike the root, the category always gets "#<CategoryResourceId>", even
-                        // when that ID is -1.
-                        key.SetValue(String.Empty, String.Format(CultureInfo.CurrentCulture, @"#{0}", CategoryResourceId));
+                        // Like the root, the category gets "#<CategoryResourceId>" only when an ID
+                        // is given; with -1 its node shows the category name as text.
+                        if (CategoryResourceId != -1)
+                        {
+                            key.SetValue(String.Empty, String.Format(CultureInfo.CurrentCulture, @"#{0}", CategoryResourceId));
+                        }
                         key.SetValue("Package", context.ComponentType.GUID.ToString("B"));
                         // Sort is written on the category key here, and CreateSubKey is told not
                         // to repeat it on the page key, so each page is sorted by only one key.
@@ -375,10 +378,15 @@ namespace OneAPIPerfLibForVC.ToolOptions
                 throw new ArgumentNullException("context");
             }
 
-            // Just remove the key and everything under it and let the system silently ignore all errors about missing registry key.
-            context.RemoveKey(ToolsOptionsPagesRegKey);
-            // The category key is removed only when empty, because other pages in the same
-            // category may still use it.
+            // Only this page's key is removed; the category and root keys are removed only when
+            // empty, because other pages and packages may still use them.
+            string categoryRegKey = String.IsNullOrEmpty(CategoryName) ? ToolsOptionsPagesRegKey : String.Format(CultureInfo.CurrentCulture, @"{0}\{1}", ToolsOptionsPagesRegKey, CategoryName);
+            context.RemoveKey(String.Format(CultureInfo.CurrentCulture, @"{0}\{1}", categoryRegKey, PageName));
+            if (categoryRegKey != ToolsOptionsPagesRegKey)
+            {
+                context.RemoveKeyIfEmpty(categoryRegKey);
+            }
+            context.RemoveKeyIfEmpty(ToolsOptionsPagesRegKey);
             if (SupportsAutomation)
             {
                 context.RemoveKey(AutomationRegKey);

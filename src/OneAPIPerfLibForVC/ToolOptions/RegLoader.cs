@@ -174,8 +174,8 @@ namespace OneAPIPerfLibForVC.ToolOptions
                         continue;
                     }
 
-                    // Suite, build and library subkeys opened in the loops are not disposed.
-                    RegistryKey regKeySuite = regKey.OpenSubKey(suite);
+                    // Suite, build and library subkeys are disposed at the end of each pass.
+                    using RegistryKey regKeySuite = regKey.OpenSubKey(suite);
                     if (regKeySuite == null)
                     {
                         continue;
@@ -191,7 +191,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
                     // Get all build guids
                     foreach (string buildGuid in buildGuidKeys)
                     {
-                        RegistryKey regKeyBuild = regKeySuite.OpenSubKey(buildGuid);
+                        using RegistryKey regKeyBuild = regKeySuite.OpenSubKey(buildGuid);
                         if (regKeyBuild == null)
                         {
                             continue;
@@ -212,7 +212,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
                                 continue;
                             }
 
-                            RegistryKey regKeyLibrary = regKeyBuild.OpenSubKey(library);
+                            using RegistryKey regKeyLibrary = regKeyBuild.OpenSubKey(library);
                             if (regKeyLibrary == null)
                             {
                                 continue;
@@ -303,7 +303,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
                     continue;
                 }
 
-                RegistryKey regKeyPlatf = regKeyLibrary.OpenSubKey(platformKeys[i]);
+                using RegistryKey regKeyPlatf = regKeyLibrary.OpenSubKey(platformKeys[i]);
                 if (regKeyPlatf == null)
                 {
                     continue;
