@@ -154,10 +154,10 @@ namespace CustomizedHelp.ToolsOptions
         public static void OverrideWindowProc(IntPtr handle)
         {
             newWindowDeleg = MessageReceived;
-            IntPtr newWindow = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(newWindowDeleg);
+            IntPtr newWindowProc = System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(newWindowDeleg);
             // Index -4 is GWL_WNDPROC; the return value is the previous procedure, which is needed
             // both to forward messages and to restore it later.
-            oldWindowProc = NativeMethods.SetWindowLong(handle, -4, newWindow);
+            oldWindowProc = NativeMethods.SetWindowLong(handle, -4, newWindowProc);
         }
 
         /// <summary>

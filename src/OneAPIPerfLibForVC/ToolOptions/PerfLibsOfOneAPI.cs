@@ -34,17 +34,17 @@ namespace OneAPIPerfLibForVC.ToolOptions
             for (int p = 0; p < clone.Count; p++)
             {
                 // Adds an object into the keyed collection.
-                PerfLibsOfPlatform sourcePlatform = new PerfLibsOfPlatform(clone[p].PlatformName, clone[p].TargetName);
+                PerfLibsOfPlatform platform = new PerfLibsOfPlatform(clone[p].PlatformName, clone[p].TargetName);
                 // The platform is added while still empty; it is filled through the same
                 // reference, so order does not matter, though a duplicate platform name throws
                 // here.
-                this.Add(sourcePlatform);
+                this.Add(platform);
                 foreach (KeyValuePair<string, PerfLibsOfType> pair in clone[p].MapLibrariesOfType)
                 {
-                    PerfLibsOfType sourceItem = sourcePlatform.GetLibsOfType(pair.Key, true);
+                    PerfLibsOfType item = platform.GetLibsOfType(pair.Key, true);
 
                     // Initiate the value.
-                    sourceItem.Init(pair.Value);
+                    item.Init(pair.Value);
 
                     foreach (KeyValuePair<string, PerfLibrary> detailPair in pair.Value.MapLibraries)
                     {
@@ -53,11 +53,11 @@ namespace OneAPIPerfLibForVC.ToolOptions
                         // source's parent.
                         if (detailPair.Value is LatestPerfLibrary)
                         {
-                            sourceItem.AddLatestLibrary();
+                            item.AddLatestLibrary();
                         }
                         else
                         {
-                            sourceItem.GetLibrary(detailPair.Key, true).Init(detailPair.Value);
+                            item.GetLibrary(detailPair.Key, true).Init(detailPair.Value);
                         }
                     }
                 }

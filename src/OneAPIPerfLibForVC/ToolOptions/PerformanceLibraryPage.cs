@@ -65,10 +65,10 @@ namespace OneAPIPerfLibForVC.ToolOptions
                     PerfLibsOfType libGlob = pairX.Value;
                     // Indexed by the same position as PerfLibsSuites, so both must list platforms
                     // in the same order.
-                    PerfLibsOfType libLoac = PerfLibsSuitesHKCU[iP].MapLibrariesOfType[libGlob.LibraryType];
+                    PerfLibsOfType libLocal = PerfLibsSuitesHKCU[iP].MapLibrariesOfType[libGlob.LibraryType];
                     //subtle, make sure we don't get an empty string
                     string valG = libGlob.SelectedLibrary;
-                    string valL = libLoac.SelectedLibrary;
+                    string valL = libLocal.SelectedLibrary;
                     if (valG == null && valL == null)
                         continue;//Nothing was set in .SUITES file, or in HKCU, so move on
                     // An empty string stands for "no selection" so it can differ from a saved

@@ -323,18 +323,18 @@ namespace OneAPIPerfLibForVC.ToolOptions
                     OneAPIPerfLibs = new PerfLibsOfOneAPI();
                 }
 
-                PerfLibsOfPlatform libraryTypeOfPlatform;
+                PerfLibsOfPlatform libsOfPlatform;
 
                 // Platforms are shared across libraries and suites; the first library that sees a
                 // platform fixes its target.
                 if (OneAPIPerfLibs.Contains(strPlatform))
                 {
-                    libraryTypeOfPlatform = OneAPIPerfLibs[strPlatform];
+                    libsOfPlatform = OneAPIPerfLibs[strPlatform];
                 }
                 else
                 {
-                    libraryTypeOfPlatform = new PerfLibsOfPlatform(strPlatform, strTarget);
-                    OneAPIPerfLibs.Add(libraryTypeOfPlatform);
+                    libsOfPlatform = new PerfLibsOfPlatform(strPlatform, strTarget);
+                    OneAPIPerfLibs.Add(libsOfPlatform);
                 }
 
                 // The user's choice comes from HKCU per library and platform. It is read again for
@@ -350,7 +350,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
 
                 // Passing true creates the type entry when it is missing; GetLibrary below does
                 // the same for the version.
-                PerfLibsOfType perfLibsOfType = libraryTypeOfPlatform.GetLibsOfType(strLibrary, true);
+                PerfLibsOfType perfLibsOfType = libsOfPlatform.GetLibsOfType(strLibrary, true);
                 perfLibsOfType.SelectedLibrary = selectedLibrary;
 
                 // The same version key from another suite or build reuses the same PerfLibrary,
