@@ -20,7 +20,7 @@ namespace OneAPIPerfLibForVC
         public static readonly Dictionary<string, string> MSVCToolsetsMap = new Dictionary<string, string>()
         {
             { MSVC_V143, MSVC_V143_NAME },
-            { MSVC_v145, MSVC_v145_NAME },
+            { MSVC_V145, MSVC_V145_NAME },
         };
 
         /// <summary>
@@ -29,17 +29,16 @@ namespace OneAPIPerfLibForVC
         private const string MSVC_V143 = "v143";
 
         /// <summary>
-        /// The v145 key has to be added to MSVCToolsetsMap as well, since IsMSVCProject checks only
-        /// that map's keys.
+        /// The string that represents the internal version identifier of MSVC 145 build tools.
         /// </summary>
-        private const string MSVC_v145 = "v145";
+        private const string MSVC_V145 = "v145";
 
         /// <summary>
         /// The string that represents the most understandable short version identifier of MSVC 143 build tools.
         /// </summary>
         private const string MSVC_V143_NAME = "Visual Studio 2022 (v143)";
 
-        private const string MSVC_v145_NAME = "Visual Studio v18 (v145)";
+        private const string MSVC_V145_NAME = "Visual Studio v18 (v145)";
 
         /// <summary>
         /// Converts the legacy platform to correspond to Microsoft.
