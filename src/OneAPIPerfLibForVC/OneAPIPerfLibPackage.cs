@@ -34,7 +34,7 @@ namespace OneAPIPerfLibForVC
 
     [Guid(OneAPIPerfLibPackage.PackageGuidString)]
     [ProvideIntelOptionPage(typeof(PerformanceLibraryPage), "Intel_Composer_XE", "", "Intel® Performance Libraries",
-        (short)113, (short)(-1), (short)114, true, (short)40)]
+        113, -1, 114, true, CategoryPosition.BOTTOM)]
     public sealed class OneAPIPerfLibPackage : AsyncPackage
     {
         /// <summary>

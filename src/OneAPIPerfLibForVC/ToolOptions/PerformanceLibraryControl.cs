@@ -150,7 +150,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
                             {
                                 // The last item is "<Latest>" when present, since the comparer
                                 // sorts it last; an empty item list would throw here.
-                                cellDropDown.Value = (PerfLibrary)cellDropDown.Items[cellDropDown.Items.Count - 1];// use default
+                                cellDropDown.Value = cellDropDown.Items[cellDropDown.Items.Count - 1];// use default
                             }
                             cellDropDown.ReadOnly = false;
                             newRow.Cells.Add(cellDropDown);
@@ -164,7 +164,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
                     {
                         if (newRow != null)
                         {
-                            ((IDisposable)newRow).Dispose();
+                            newRow.Dispose();
                         }
                     }
                 }
