@@ -156,7 +156,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
             this.Controls.Add(this.groupBox);
             this.Name = "PerformanceLibraryControl";
             this.Size = new System.Drawing.Size(398, 285);
-            this.Load += new System.EventHandler(this.PerfLibSelectionControl_Load);
+            this.Load += new System.EventHandler(this.PerformanceLibraryControl_Load);
             this.groupBox.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).EndInit();

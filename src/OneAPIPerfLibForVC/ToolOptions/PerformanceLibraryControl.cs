@@ -36,7 +36,7 @@ namespace OneAPIPerfLibForVC.ToolOptions
             InitializeComponent();
         }
 
-        private void PerfLibSelectionControl_Load(object sender, EventArgs e)
+        private void PerformanceLibraryControl_Load(object sender, EventArgs e)
         {
             if (!isInitialized)
             {
